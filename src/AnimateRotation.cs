@@ -27,7 +27,7 @@ public class AnimateRotation : MonoBehaviour
     Vector3 m_originalRotation;
 
 
-    void Start()
+    void Awake()
     {
         m_startTime = Time.time;
 

@@ -1,0 +1,2 @@
+// Stand-in for TextMesh Pro: SponsorTextManager names the namespace and calls nothing in it.
+namespace TMPro { }
