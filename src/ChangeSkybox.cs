@@ -7,7 +7,7 @@ public class ChangeSkybox : MonoBehaviour {
 
     public bool m_loadAtStart;
 
-    private void OnStart()
+    private void Start()
     {
         if (m_loadAtStart)
         {

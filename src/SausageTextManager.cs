@@ -16,7 +16,7 @@ public class SausageTextManager : MonoBehaviour {
     public bool m_loopTexts;
 
     // Use this for initialization
-    void Start ()
+    void Awake ()
     {
         for (int i = 0; i < m_textMeshes.Length; i++)
             m_textMeshes[i].text = string.Empty;
