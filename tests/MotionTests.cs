@@ -39,19 +39,6 @@ public class MotionTests : Scene
     }
 
     [Fact]
-    public void AnimatePositionMovesAroundItsStartPositionWhenItsTargetIsItself()
-    {
-        GameObject gameObject = Inactive("bob");
-        gameObject.transform.position = new Vector3(1, 2, 3);
-        Animate(gameObject, gameObject.transform);
-        gameObject.SetActive(true);
-
-        Engine.Step(0.5f);
-
-        Near(new Vector3(2, 2, 3), gameObject.transform.position);
-    }
-
-    [Fact]
     public void AnimatePositionFollowsADynamicTargetAndKeepsAStaticOffsetInLocalSpace()
     {
         Transform target = new GameObject("target").transform;
@@ -71,30 +58,32 @@ public class MotionTests : Scene
     }
 
     [Fact]
-    public void AnimatePositionFacesItsTargetOrItsMovementWithARandomPhaseOfUpToFiveSeconds()
+    public void AnimatePositionMovesAroundItsStartFacingItsTargetOrItsMovementWithARandomPhase()
     {
         Transform target = new GameObject("target").transform;
         target.position = new Vector3(0, 0, -10);
         GameObject looker = Inactive("looker"), mover = Inactive("mover");
         Animate(looker, target).m_lookAtTarget = true;
-        mover.transform.position = new Vector3(0, 0, 5);
+        mover.transform.position = new Vector3(1, 2, 3);
         AnimatePosition animate = Animate(mover, mover.transform);
         animate.m_lookAtVelocity = true;
-        animate.m_randomizeStartTime = true;
-        animate.m_XCurveLength = 10;
-        animate.m_XCurveMultiplier = 10;
+        GameObject randomized = Inactive("randomized");
+        Animate(randomized, randomized.transform).m_randomizeStartTime = true;
+        randomized.GetComponent<AnimatePosition>().m_XCurveLength = 10;
         looker.SetActive(true);
         mover.SetActive(true);
+        randomized.SetActive(true);
 
         Engine.Step(0.5f);
-        float firstX = mover.transform.position.x;
         Engine.Step(0.5f);
 
+        // Linear over 2 s, times 4: 1 s moves 2 along X.
+        Near(new Vector3(3, 2, 3), mover.transform.position);
+        Near(Vector3.right, mover.transform.rotation * Vector3.forward);
         Vector3 toTarget = target.position - looker.transform.position;
         Near(toTarget * (1 / toTarget.magnitude), looker.transform.rotation * Vector3.forward);
-        Near(Vector3.right, mover.transform.rotation * Vector3.forward);
-        // The curve reads the phase plus 0.5 s here, so the phase is what lies beyond 0.5.
-        Assert.InRange(firstX - 0.5f, 0, 5);
+        // Linear over 10 s, times 4: the X offset is 0.4 x (phase + 1 s).
+        Assert.InRange(randomized.transform.position.x / 0.4f - 1, 0, 5);
     }
 
     [Fact]
@@ -116,46 +105,30 @@ public class MotionTests : Scene
         Near(new Vector3(15, 90, 0), gameObject.transform.localRotation.eulerAngles);
     }
 
-    AnimateScaleOnCollision m_bounce;
-
-    Transform Bounce()
+    [Fact]
+    public void AnimateScaleOnCollisionSquashesForOneCurveLengthAfterEachHitThenRests()
     {
         GameObject gameObject = Inactive("ball");
         Transform body = new GameObject("body").transform;
         body.localScale = new Vector3(2, 2, 2);
-        m_bounce = gameObject.AddComponent<AnimateScaleOnCollision>();
-        m_bounce.m_animatedTransform = body;
-        m_bounce.m_bounceCurve = Linear;
-        m_bounce.m_curveLength = 1;
-        m_bounce.m_curveMultiplier = 0.5f;
+        AnimateScaleOnCollision bounce = gameObject.AddComponent<AnimateScaleOnCollision>();
+        bounce.m_animatedTransform = body;
+        bounce.m_bounceCurve = Linear;
+        bounce.m_curveLength = 1;
+        bounce.m_curveMultiplier = 0.5f;
         gameObject.SetActive(true);
         Engine.Step(0.1f);
+
         gameObject.SendMessage("OnCollisionEnter", new Collision());
-        return body;
-    }
-
-    [Fact]
-    public void AnimateScaleOnCollisionSquashesForOneCurveLengthAfterAHitThenRests()
-    {
-        Transform body = Bounce();
-
         Engine.Step(0.4f);
         Near(new Vector3(2.4f, 1.6f, 2.4f), body.localScale);
 
-        Engine.Step(0.7f);
-        Near(new Vector3(2, 2, 2), body.localScale);
-    }
-
-    [Fact]
-    public void AnimateScaleOnCollisionRestartsOnANewHit()
-    {
-        Transform body = Bounce();
-        Engine.Step(0.8f);
-
-        m_bounce.gameObject.SendMessage("OnCollisionEnter", new Collision());
+        gameObject.SendMessage("OnCollisionEnter", new Collision());
         Engine.Step(0.5f);
-
         Near(new Vector3(2.5f, 1.5f, 2.5f), body.localScale);
+
+        Engine.Step(0.6f);
+        Near(new Vector3(2, 2, 2), body.localScale);
     }
 
     [Fact]
@@ -196,23 +169,22 @@ public class MotionTests : Scene
         FollowObject follow = follower.AddComponent<FollowObject>();
         GameObject followed = new GameObject("followed");
         followed.transform.position = followedPosition;
+        followed.transform.rotation = Quaternion.Euler(0, 45, 0);
         Set(follow, "m_followedObject", followed);
         return follow;
     }
 
     [Fact]
-    public void FollowObjectFollowsCopiesYRotationAndReparentsToItsRoot()
+    public void FollowObjectFollowsThroughARigidbody2DCopiesYRotationAndReparentsToItsRoot()
     {
         Transform root = new GameObject("root").transform;
         Transform middle = new GameObject("middle").transform;
         middle.parent = root;
         GameObject follower = Inactive("follower");
         follower.transform.parent = middle;
-        GameObject followed = new GameObject("followed");
-        followed.transform.position = new Vector3(3, 4, 5);
-        followed.transform.rotation = Quaternion.Euler(0, 45, 0);
-        FollowObject follow = follower.AddComponent<FollowObject>();
-        Set(follow, "m_followedObject", followed);
+        follower.transform.position = new Vector3(0, 0, 7);
+        follower.AddComponent<Rigidbody2D>();
+        FollowObject follow = Follow(follower, new Vector3(3, 4, 5));
         follow.m_copyYRotation = true;
         follow.m_parentIsRoot = true;
         follower.SetActive(true);
@@ -220,7 +192,8 @@ public class MotionTests : Scene
         Engine.Step(0.1f);
 
         Assert.Same(root, follower.transform.parent);
-        Near(new Vector3(3, 4, 5), follower.transform.position);
+        // The Rigidbody2D moves it in X and Y and keeps its Z.
+        Near(new Vector3(3, 4, 7), follower.transform.position);
         Near(45, follower.transform.rotation.eulerAngles.y);
     }
 
@@ -251,20 +224,6 @@ public class MotionTests : Scene
         Engine.Step(0.1f);
 
         Near(new Vector3(3, 1, 0), follower.transform.position);
-    }
-
-    [Fact]
-    public void FollowObjectMovesThroughARigidbody2DKeepingZ()
-    {
-        GameObject follower = Inactive("follower");
-        follower.transform.position = new Vector3(0, 0, 7);
-        follower.AddComponent<Rigidbody2D>();
-        Follow(follower, new Vector3(3, 4, 5));
-        follower.SetActive(true);
-
-        Engine.Step(0.1f);
-
-        Near(new Vector3(3, 4, 7), follower.transform.position);
     }
 
     [Fact]

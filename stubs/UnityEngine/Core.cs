@@ -74,14 +74,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        class Routine
-        {
-            public string name;
-            public IEnumerator steps;
-            public bool stopped;
-        }
-
-        readonly List<Routine> m_routines = new List<Routine>();
+        readonly List<(string name, IEnumerator steps)> m_routines = new List<(string, IEnumerator)>();
         bool m_awake;
         internal bool m_started;
 
@@ -97,7 +90,6 @@ namespace UnityEngine
 
         internal void Disable()
         {
-            m_routines.ForEach(routine => routine.stopped = true);
             m_routines.Clear();
             Call("OnDisable");
         }
@@ -113,34 +105,21 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            Routine routine = new Routine { name = methodName, steps = (IEnumerator)Call(methodName) };
+            (string, IEnumerator) routine = (methodName, (IEnumerator)Call(methodName));
             m_routines.Add(routine);
             Resume(routine);
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Routine routine in m_routines.Where(routine => routine.name == methodName).ToList())
-            {
-                routine.stopped = true;
-                m_routines.Remove(routine);
-            }
-        }
+        public void StopCoroutine(string methodName) => m_routines.RemoveAll(routine => routine.name == methodName);
 
-        void Resume(Routine routine)
+        // A routine stopped while it runs, or before its turn, goes no further.
+        void Resume((string, IEnumerator steps) routine)
         {
-            if (!routine.steps.MoveNext())
+            if (m_routines.Contains(routine) && !routine.steps.MoveNext())
                 m_routines.Remove(routine);
         }
 
-        internal void ResumeCoroutines()
-        {
-            foreach (Routine routine in m_routines.ToList())
-            {
-                if (!routine.stopped)
-                    Resume(routine);
-            }
-        }
+        internal void ResumeCoroutines() => m_routines.ToList().ForEach(Resume);
     }
 
     /// <summary>
