@@ -9,7 +9,7 @@ public class SceneTests : Scene
 {
     static BurningSausage Sausage(GameObject gameObject)
     {
-        Rigidbody body = gameObject.AddComponent<Rigidbody>();
+        gameObject.AddComponent<Rigidbody>();
         gameObject.AddComponent<MeshFilter>();
         BurningSausage sausage = gameObject.AddComponent<BurningSausage>();
         sausage.m_meshObject = gameObject;
