@@ -15,6 +15,12 @@ public class AdditiveScaleAnimation : MonoBehaviour
     public Vector3 m_originalScale;
 
 
+    void Awake()
+    {
+        // Captured once and overwrites any inspector value; a re-enable keeps this base.
+        m_originalScale = transform.localScale;
+    }
+
     void Start()
     {
         m_startTime = Time.time;
@@ -36,8 +42,6 @@ public class AdditiveScaleAnimation : MonoBehaviour
 
     private void OnEnable()
     {
-        // Runs on each enable and overwrites any inspector value.
-        m_originalScale = transform.localScale;
         Update();
     }
 }

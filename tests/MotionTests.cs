@@ -23,6 +23,10 @@ public class MotionTests : Scene
 
         // (0.5 + 2.25) % 2 / 2 = 0.375 of the curve, times 0.5.
         Near(new Vector3(1.1875f, 2.1875f, 3.1875f), gameObject.transform.localScale);
+
+        // A re-enable part-way keeps the authored scale as the base.
+        Reenable(gameObject);
+        Near(new Vector3(1.1875f, 2.1875f, 3.1875f), gameObject.transform.localScale);
     }
 
     static AnimatePosition Animate(GameObject gameObject, Transform target)
