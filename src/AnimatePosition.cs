@@ -71,9 +71,9 @@ public class AnimatePosition : MonoBehaviour
         // Each axis loops on its own length, e.g. offset 1, 2.5 s elapsed, length 3: 3.5 % 3 / 3 ≈
         // 0.17.
         m_animatedMovement = new Vector3(
-            m_movementX.Evaluate(((m_randomStartTime + currentTime) % m_XCurveLength) / (m_XCurveLength)) * (m_XCurveMultiplier* 1),
-            m_movementY.Evaluate(((m_randomStartTime + currentTime) % m_YCurveLength) / (m_YCurveLength)) * (m_YCurveMultiplier * 1),
-            m_movementZ.Evaluate(((m_randomStartTime + currentTime) % m_ZCurveLength) / (m_ZCurveLength)) * (m_ZCurveMultiplier * 1)
+            m_movementX.Evaluate(((m_randomStartTime + currentTime) % m_XCurveLength) / m_XCurveLength) * m_XCurveMultiplier,
+            m_movementY.Evaluate(((m_randomStartTime + currentTime) % m_YCurveLength) / m_YCurveLength) * m_YCurveMultiplier,
+            m_movementZ.Evaluate(((m_randomStartTime + currentTime) % m_ZCurveLength) / m_ZCurveLength) * m_ZCurveMultiplier
         );
 
         // With m_dynamicTarget off, the stored offset is applied in local space and the target's

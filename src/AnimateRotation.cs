@@ -52,9 +52,9 @@ public class AnimateRotation : MonoBehaviour
         float currentTime = Time.time - m_startTime;
         // Each axis loops on its own length and is scaled by its multiplier.
         m_animatedRotation = new Vector3(
-            m_rotationX.Evaluate(((m_randomStartTime + currentTime) % m_XCurveLength) / (m_XCurveLength)) * (m_XCurveMultiplier * 1),
-            m_rotationY.Evaluate(((m_randomStartTime + currentTime) % m_YCurveLength) / (m_YCurveLength)) * (m_YCurveMultiplier * 1),
-            m_rotationZ.Evaluate(((m_randomStartTime + currentTime) % m_ZCurveLength) / (m_ZCurveLength)) * (m_ZCurveMultiplier * 1)
+            m_rotationX.Evaluate(((m_randomStartTime + currentTime) % m_XCurveLength) / m_XCurveLength) * m_XCurveMultiplier,
+            m_rotationY.Evaluate(((m_randomStartTime + currentTime) % m_YCurveLength) / m_YCurveLength) * m_YCurveMultiplier,
+            m_rotationZ.Evaluate(((m_randomStartTime + currentTime) % m_ZCurveLength) / m_ZCurveLength) * m_ZCurveMultiplier
         );
 
         transform.localRotation = Quaternion.Euler(m_originalRotation + m_animatedRotation);

@@ -26,7 +26,7 @@ public class AnimateScaleOnCollision : MonoBehaviour
         // Runs for one curve length after the latest hit; a new hit restarts the window.
         if (m_animationEndTime > timeThisFrame)
         {
-            float curveValue = m_bounceCurve.Evaluate(((timeThisFrame - m_animationStartTime) % m_curveLength) / (m_curveLength)) * (m_curveMultiplier * 1);
+            float curveValue = m_bounceCurve.Evaluate(((timeThisFrame - m_animationStartTime) % m_curveLength) / m_curveLength) * m_curveMultiplier;
             SetBounceAnimationScale(curveValue);
         }
         else
