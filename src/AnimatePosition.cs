@@ -53,7 +53,7 @@ public class AnimatePosition : MonoBehaviour
 
         // When following another transform, the stored position is an offset from it;
         // m_targetTransform must be assigned.
-        if(m_targetTransform != transform.gameObject.transform)
+        if(m_targetTransform != transform)
         {
             m_originalPosition = transform.position - m_targetTransform.position;
         }
@@ -78,7 +78,7 @@ public class AnimatePosition : MonoBehaviour
 
         // With m_dynamicTarget off, the stored offset is applied in local space and the target's
         // later movement is not followed.
-        if (m_targetTransform != transform.gameObject.transform && m_dynamicTarget)
+        if (m_targetTransform != transform && m_dynamicTarget)
         {
             transform.position = m_targetTransform.position + m_originalPosition + m_animatedMovement;
         }
