@@ -48,8 +48,7 @@ public class AnimateScaleOnCollision : MonoBehaviour
 
     private Vector3 CreateRandomVector()
     {
-        Vector3 vec = new Vector3(Random.value - 0.5f, Random.value - 0.5f, Random.value - 0.5f);
-        return vec;
+        return new Vector3(Random.value - 0.5f, Random.value - 0.5f, Random.value - 0.5f);
     }
 
     void SetBounceAnimationScale(float value)

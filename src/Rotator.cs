@@ -24,7 +24,5 @@ public class Rotator : MonoBehaviour {
 
         if (m_Zrotation != 0)
             gameObject.transform.RotateAroundLocal(Vector3.forward, m_Zrotation * Time.deltaTime);
-
-        return;
     }
 }
