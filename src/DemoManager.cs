@@ -28,7 +28,7 @@ public class DemoManager : MonoBehaviour
 
     public void Quit()
     {
-        if (!UnityEngine.Application.isEditor)
+        if (!Application.isEditor)
         {
             // Builds end here, so the lines below only run in the editor.
             Process.GetCurrentProcess().Kill();
