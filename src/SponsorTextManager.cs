@@ -46,10 +46,10 @@ public class SponsorTextManager : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-		float tempTime = (Time.time - this.m_startTime);
+		float elapsedTime = Time.time - this.m_startTime;
         // The curve is sampled from 0 to 1 over m_effectTime. With 2 s, one second after enabling
         // samples 0.5.
-        float curvePos = this.m_fadeCurve.Evaluate(tempTime / m_effectTime);
+        float curvePos = this.m_fadeCurve.Evaluate(elapsedTime / m_effectTime);
         this.m_material.SetFloat("_Fade", curvePos);
     }
 }
